@@ -13,10 +13,14 @@ using UnityEngine.Audio;
 public static class Scenes
 {
     public static readonly Sprite blank = BlankSprite(), sheepEmpty = BlankSprite(), sheepCollected = BlankSprite();
+    static AudioMixer mixer; //An asset: its volumes last across scene loads
 
     public static void Boot()
     {
         EngineLoop.Reset();
+        mixer = new AudioMixer();
+        mixer.SetFloat(GameConstants.AUDIO_PARAMETER_MUSIC_VOLUME, -10);
+        mixer.SetFloat(GameConstants.AUDIO_PARAMETER_SFX_VOLUME, -5);
         EngineLoop.RegisterScene(GameConstants.SCENE_MAIN_MENU, MainMenu);
         EngineLoop.RegisterScene("Level0_Tutorial", Level);
         EngineLoop.RegisterScene(GameConstants.SCENE_CREDITS, Credits);
@@ -72,9 +76,6 @@ public static class Scenes
             endSheep[i].gameObject.SetActive(false);
         }
         end.SetActive(false);
-        AudioMixer mixer = new AudioMixer();
-        mixer.SetFloat(GameConstants.AUDIO_PARAMETER_MUSIC_VOLUME, -10);
-        mixer.SetFloat(GameConstants.AUDIO_PARAMETER_SFX_VOLUME, -5);
         Inspector.Set(ui, "levelObjectiveText", objective, "endGameScreen", end, "sheepImages", endSheep, "collectedSheepSprite", sheepCollected,
             "timeTakenToFinishLevel", Make("Time", end.transform, typeof(Text)).GetComponent<Text>(),
             "endScreenLevelName", Make("EndLevelName", end.transform, typeof(Text)).GetComponent<Text>(), "audioMixer", mixer,
@@ -123,7 +124,7 @@ public static class Scenes
     public static void Contact(GameObject a, GameObject b, string message = "OnTriggerEnter2D")
     {
         Collider2D colliderA = a.GetComponent<Collider2D>(), colliderB = b.GetComponent<Collider2D>();
-        if (colliderA.enabled && colliderB.enabled)
+        if (colliderA.isActiveAndEnabled && colliderB.isActiveAndEnabled)
         {
             a.SendMessage(message, colliderB);
             b.SendMessage(message, colliderA);

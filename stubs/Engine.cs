@@ -61,6 +61,7 @@ namespace UnityEngine
             MonoBehaviour.coroutines.Clear();
             Input.touches = new Touch[0];
             Time.timeScale = 1;
+            Time.time = Time.realtimeSinceStartup = 0;
             quit = false;
         }
 

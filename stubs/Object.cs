@@ -79,6 +79,7 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled = true;
+        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -88,7 +89,7 @@ namespace UnityEngine
         internal static List<(MonoBehaviour owner, System.Collections.IEnumerator routine)> coroutines = new List<(MonoBehaviour, System.Collections.IEnumerator)>();
         internal bool awoken, started;
 
-        internal bool Live => this && enabled && gameObject.activeInHierarchy;
+        internal bool Live => this && isActiveAndEnabled;
 
         // Calls the named message method, public or private, if this script has one.
         internal void Send(string method, object argument = null)
@@ -138,6 +139,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public void SetActive(bool value) => activeSelf = value;
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
