@@ -47,12 +47,6 @@ namespace UnityEngine
             }
         }
 
-        public static void Run(float seconds)
-        {
-            for (float t = 0; t < seconds && !quit; t += 1f / 60)
-                Step();
-        }
-
         // Destroys everything, kept objects too, as a fresh start of the program.
         public static void Reset()
         {
@@ -105,7 +99,7 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get; internal set; }
     }
 
-    public enum TouchPhase { Began, Moved, Ended }
+    public enum TouchPhase { Began, Moved }
 
     public struct Touch
     {

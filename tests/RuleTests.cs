@@ -14,17 +14,21 @@ public class RuleTests
     {
         StartLevel();
         UIInterfaceController first = UIInterfaceController.instance;
-        first.RetryCurrentLevel();
-        Frames(1);
-        Assert.True(first == null);
-        Assert.Equal("Tutorial", Get<UnityEngine.UI.Text>("LevelName").text);
-        Assert.Equal(2, Get("SheepUI").transform.childCount);
         Scenes.Contact(Get("Player"), Get("Exit"));
         Assert.Equal("00:00", Get<UnityEngine.UI.Text>("Time").text);
         Assert.False(Marked("EndSheep0") || Marked("EndSheep1"));
-        UIInterfaceController.instance.RetryCurrentLevel();
-        Assert.Equal("Level0_Tutorial", Scene);
+        first.RetryCurrentLevel();
+        Frames(1);
+        Assert.True(first == null);
         Assert.Null(Get("EndScreen"));
+        Assert.Equal("Tutorial", Get<UnityEngine.UI.Text>("LevelName").text);
+        Assert.Equal(2, Get("SheepUI").transform.childCount);
+        Scenes.Contact(Get("Player"), Get("Sheep1"));
+        Frames(70);
+        Assert.True(Marked("SheepSlot"));
+        Scenes.Contact(Get("Player"), Get("Exit"));
+        Assert.True(Marked("EndSheep0"));
+        Assert.False(Marked("EndSheep1"));
     }
 
     [Fact]
