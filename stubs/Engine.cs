@@ -77,17 +77,16 @@ namespace UnityEngine
             }
         }
 
-        static List<MonoBehaviour> Behaviours() => GameObject.Active().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+        static MonoBehaviour[] Behaviours() => Object.FindObjectsOfType<MonoBehaviour>();
     }
 
     // Sets serialized private fields the way the inspector does: name, value, name, value...
     public static class Inspector
     {
-        public static T Set<T>(T target, params object[] namesAndValues)
+        public static void Set<T>(T target, params object[] namesAndValues)
         {
             for (int i = 0; i < namesAndValues.Length; i += 2)
                 typeof(T).GetField((string)namesAndValues[i], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, namesAndValues[i + 1]);
-            return target;
         }
     }
 
