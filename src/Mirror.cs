@@ -14,8 +14,8 @@ public class Mirror : MonoBehaviour
         lightBeamAudio = GetComponentInChildren<AudioSource>(true);
     }
     /// <summary>
-    /// Re-activates and calls Play every physics step while the flashlight overlaps, which restarts
-    /// the beam sound each step.
+    /// Re-activates the beam every physics step while the flashlight overlaps; the beam sound
+    /// starts only when it is not already playing.
     /// </summary>
     private void OnTriggerStay2D(Collider2D collision)
     {
@@ -24,7 +24,8 @@ public class Mirror : MonoBehaviour
         if (collision.CompareTag(GameConstants.TAGS_FLASHLIGHT))
         {
             lightBeam.gameObject.SetActive(true);
-            lightBeamAudio.Play();
+            if (!lightBeamAudio.isPlaying)
+                lightBeamAudio.Play();
         }
     }
     

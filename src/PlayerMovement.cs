@@ -19,10 +19,9 @@ public class PlayerMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// Touch handling runs in FixedUpdate, so a Began phase can be missed or seen twice depending
-    /// on frame and physics rates.
+    /// Touch handling runs every frame, so each Began phase is seen once.
     /// </summary>
-    private void FixedUpdate()
+    private void Update()
     {
         foreach (Touch touch in Input.touches)
         {
@@ -55,10 +54,10 @@ public class PlayerMovement : MonoBehaviour
             playerFootsteps.Stop();
         }
 
-        // While the flashlight is on, facing comes from PlayerRotation instead of movement.
-        if (!flashlight.IsFlashlightOn())
+        // While the flashlight is on, facing comes from PlayerRotation instead of movement; with
+        // no input the last facing stays.
+        if (!flashlight.IsFlashlightOn() && movement.sqrMagnitude > 0)
         {
-            // With no input Atan2(0,0) is 0, so an idle player faces angle 0 each step.
             float angleToRotate = Mathf.Atan2(movement.y, movement.x) * Mathf.Rad2Deg;
             float rotation = angleToRotate;
 

@@ -14,6 +14,7 @@ public class Sheep : MonoBehaviour
 
     GameObject player;
     AudioSource pickupSound;
+    bool isCollected;
     private void Start()
     {
         player = GameObject.Find("Player");
@@ -26,7 +27,7 @@ public class Sheep : MonoBehaviour
         float distanceToPlayer = (player.transform.position - transform.position).magnitude;
 
         //Turn on proximity sound depending on distance and delay. The closer to the sheep, the louder the proximity sound will play
-        if (distanceToPlayer <= proximityDistance)
+        if (distanceToPlayer <= proximityDistance && !isCollected)
         {
             proximitySoundTimer -= Time.deltaTime;
             if (proximitySoundTimer <= 0)
@@ -51,6 +52,7 @@ public class Sheep : MonoBehaviour
     /// <returns></returns>
     private IEnumerator CollectSheep()
     {
+        isCollected = true;
         // The total is saved across sessions and is never reset here.
         int currentSheepCount = PlayerPrefs.GetInt("TotalSheepCollected", 0);
         PlayerPrefs.SetInt("TotalSheepCollected", currentSheepCount + 1); //record player prefs for current sheep collection
@@ -81,9 +83,9 @@ public class Sheep : MonoBehaviour
     }
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        // The collider stays active until the sound ends, so re-entering the trigger starts
-        // another collection and counts again.
-        if (collision.CompareTag(GameConstants.TAGS_PLAYER))
+        // The collider stays active until the sound ends, so a sheep already being collected
+        // is not counted again.
+        if (collision.CompareTag(GameConstants.TAGS_PLAYER) && !isCollected)
         {
             StartCoroutine(CollectSheep());
         }

@@ -54,11 +54,11 @@ public class VampireMovement : MonoBehaviour
         //Vampires turn on and roam back and forth, and pursue player if they reach the pursue radius.
         if (playerVector.magnitude <= scoutRadius)
         {
-            // Pursuit, once started, stays on until Reset; attack audio restarts every frame
-            // inside the radius.
+            // Pursuit, once started, stays on until Reset.
             isPursue = true;
             hissAudio.Pause();
-            attackAudio.Play();
+            if (!attackAudio.isPlaying)
+                attackAudio.Play();
             vampireAnim.SetBool("IsAttacking", true);
         }
 

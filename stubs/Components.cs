@@ -67,6 +67,7 @@ namespace UnityEngine
         public float volume = 1;
         float playingUntil;
         public bool isPlaying => Time.realtimeSinceStartup < playingUntil;
+        public float time => isPlaying ? Time.realtimeSinceStartup - (playingUntil - clip.length) : 0;
 
         public void Play()
         {

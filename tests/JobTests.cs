@@ -79,13 +79,13 @@ public class JobTests
         Scenes.Touch(new Vector2(300, 300));
         Assert.Equal(new Vector2(300, 300).ToString(), ((Vector2)joystick.transform.position).ToString());
         Scenes.Drag(joystick, new Vector2(100, 0));
-        Frames(30);
+        Frames(31);
         Assert.Equal(5, player.transform.position.x, 1);
         Assert.True(player.GetComponent<AudioSource>().isPlaying);
         Assert.True(player.GetComponent<SpriteRenderer>().flipX);
         Assert.Equal(0, PlayerAnimator.GetFloat(GameConstants.ANIM_PARAMETER_PLAYERROT));
         Scenes.Drag(joystick, new Vector2(0, 40));
-        Frames(6);
+        Frames(7);
         Assert.Equal(1, player.transform.position.y, 1);
         Assert.False(player.GetComponent<SpriteRenderer>().flipX);
         Assert.Equal(90, PlayerAnimator.GetFloat(GameConstants.ANIM_PARAMETER_PLAYERROT), 3);
@@ -138,8 +138,10 @@ public class JobTests
         Assert.Null(Get("LightBeam"));
         Get<Flashlight>("Flashlight").ToggleFlashlight();
         Scenes.Contact(mirror, Get("Flashlight"), "OnTriggerStay2D");
+        Frames(5);
+        Scenes.Contact(mirror, Get("Flashlight"), "OnTriggerStay2D");
         Assert.NotNull(Get("LightBeam"));
-        Assert.True(mirror.GetComponent<AudioSource>().isPlaying);
+        Assert.Equal(5f / 60, mirror.GetComponent<AudioSource>().time, 3);
         Scenes.Contact(mirror, Get("Player"), "OnTriggerExit2D");
         Assert.Null(Get("LightBeam"));
         Assert.False(mirror.GetComponent<AudioSource>().isPlaying);
@@ -243,7 +245,9 @@ public class JobTests
         Assert.True(Get<Rigidbody2D>("Vampire").velocity.x < 0);
         Get("Player").transform.position = vampire.position + new Vector3(0, -2, 0);
         Frames(1);
-        Assert.True(Get<AudioSource>("Vampire").isPlaying);
+        Get("Player").transform.position = vampire.position + new Vector3(0, -2, 0);
+        Frames(1);
+        Assert.Equal(1f / 60, Get<AudioSource>("Vampire").time, 3);
         Get("Player").transform.position = new Vector3(-30, -30, 0);
         Frames(1);
         Vector2 chase = Get<Rigidbody2D>("Vampire").velocity;
@@ -286,6 +290,7 @@ public class JobTests
         Assert.True(sound.isPlaying);
         int saved = PlayerPrefs.GetInt(GameConstants.TOTAL_SHEEP_COLLECTED, 0);
         GameObject sheep = Get("Sheep1");
+        Scenes.Contact(Get("Player"), sheep);
         Scenes.Contact(Get("Player"), sheep);
         Assert.Equal(saved + 1, PlayerPrefs.GetInt(GameConstants.TOTAL_SHEEP_COLLECTED, 0));
         Assert.Empty(sheep.GetComponentsInChildren<SpriteRenderer>(true));
