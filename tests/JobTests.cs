@@ -244,9 +244,7 @@ public class JobTests
         Assert.InRange(furthest, 3.9f, 4.1f);
         Assert.True(Get<Rigidbody2D>("Vampire").velocity.x < 0);
         Get("Player").transform.position = vampire.position + new Vector3(0, -2, 0);
-        Frames(1);
-        Get("Player").transform.position = vampire.position + new Vector3(0, -2, 0);
-        Frames(1);
+        Frames(2);
         Assert.Equal(1f / 60, Get<AudioSource>("Vampire").time, 3);
         Get("Player").transform.position = new Vector3(-30, -30, 0);
         Frames(1);
