@@ -41,9 +41,6 @@ public static class GameConstants
     #endregion
 
     #region PLAYER_PREFS
-    /// <summary>
-    /// The same key is typed as a literal in Sheep, so the two must be changed together.
-    /// </summary>
     public const string TOTAL_SHEEP_COLLECTED = "TotalSheepCollected";
     #endregion
 

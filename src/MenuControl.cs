@@ -30,7 +30,7 @@ public class MenuControl : MonoBehaviour
 
     public void BackToMenu()
     {
-        SceneCoordinator.instance.LoadGivenScene("Main Menu");
+        SceneCoordinator.instance.LoadGivenScene(GameConstants.SCENE_MAIN_MENU);
     }
 
     public void ExitApp()

@@ -26,11 +26,11 @@ public class MoveObjectBackAndForth : MonoBehaviour
         // that mapping.
         if (!moveVertically)
         {
-            anim.SetTrigger("Vertical");
+            anim.SetTrigger(GameConstants.ANIM_PARAMETER_SPIKE_VERTICAL);
         }
         else
         {
-            anim.SetTrigger("Horizontal");
+            anim.SetTrigger(GameConstants.ANIM_PARAMETER_SPIKE_HORIZONTAL);
         }
 
         // Deferred by one second, presumably so the animator has set the sprite first; the

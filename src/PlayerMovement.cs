@@ -71,7 +71,7 @@ public class PlayerMovement : MonoBehaviour
             else
                 playerSr.flipX = false;
 
-            playerAnim.SetFloat("PlayerRot", rotation);
+            playerAnim.SetFloat(GameConstants.ANIM_PARAMETER_PLAYERROT, rotation);
         }
     }
 }

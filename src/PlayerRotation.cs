@@ -59,18 +59,18 @@ public class PlayerRotation : MonoBehaviour
             else
                 playerSr.flipX = false;
 
-            playerAnimator.SetFloat("PlayerRot", inputAngle);
+            playerAnimator.SetFloat(GameConstants.ANIM_PARAMETER_PLAYERROT, inputAngle);
         }
 
 
         //Change the player animation to walking if his rigidbody has a velocity
         if (playerRb.velocity.magnitude > .5f)
         {
-            playerAnimator.SetBool("IsWalking", true);
+            playerAnimator.SetBool(GameConstants.ANIM_PARAMETER_ISWALKING, true);
         }
         else
         {
-            playerAnimator.SetBool("IsWalking", false);
+            playerAnimator.SetBool(GameConstants.ANIM_PARAMETER_ISWALKING, false);
         }
     }
 }

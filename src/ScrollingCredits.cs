@@ -32,6 +32,6 @@ public class ScrollingCredits : MonoBehaviour
 
     public void ExitToMainMenu()
     {
-        SceneCoordinator.instance.LoadGivenScene("Main Menu");
+        SceneCoordinator.instance.LoadGivenScene(GameConstants.SCENE_MAIN_MENU);
     }
 }

@@ -54,8 +54,8 @@ public class Sheep : MonoBehaviour
     {
         isCollected = true;
         // The total is saved across sessions and is never reset here.
-        int currentSheepCount = PlayerPrefs.GetInt("TotalSheepCollected", 0);
-        PlayerPrefs.SetInt("TotalSheepCollected", currentSheepCount + 1); //record player prefs for current sheep collection
+        int currentSheepCount = PlayerPrefs.GetInt(GameConstants.TOTAL_SHEEP_COLLECTED, 0);
+        PlayerPrefs.SetInt(GameConstants.TOTAL_SHEEP_COLLECTED, currentSheepCount + 1); //record player prefs for current sheep collection
         pickupSound.volume = 1;
         pickupSound.Play();
 

@@ -36,7 +36,7 @@ public class VampireMovement : MonoBehaviour
         originMoveDirection = moveDirection;
         // velocity starts at zero, so this leaves it zero; the field only feeds Reset.
         velocity = velocity.normalized * scoutSpeed;
-        vampireAnim.SetBool("IsFacingFront", true);
+        vampireAnim.SetBool(GameConstants.ANIM_PARAMETER_VAMPIRE_ISFACINGFRONT, true);
     }
 
     private void Update()
@@ -59,7 +59,7 @@ public class VampireMovement : MonoBehaviour
             hissAudio.Pause();
             if (!attackAudio.isPlaying)
                 attackAudio.Play();
-            vampireAnim.SetBool("IsAttacking", true);
+            vampireAnim.SetBool(GameConstants.ANIM_PARAMETER_VAMPIRE_ISATTACKING, true);
         }
 
         //Pushes vampire back if it got hit by the flashlight
@@ -69,7 +69,7 @@ public class VampireMovement : MonoBehaviour
             Vector2 vectorToEnemy = transform.position - player.transform.position;
             vampireRb.velocity = vectorToEnemy.normalized * repelSpeed;
             isPursue = true;
-            vampireAnim.SetBool("IsAttacking", true);
+            vampireAnim.SetBool(GameConstants.ANIM_PARAMETER_VAMPIRE_ISATTACKING, true);
         }
         else //Do not stun enemy, it's not hit by the flashlight anymore
         {
@@ -88,7 +88,7 @@ public class VampireMovement : MonoBehaviour
                 {
                     wasFlashed = false;
                     flashedTimer = 0;
-                    vampireAnim.SetBool("IsFrozen", false);
+                    vampireAnim.SetBool(GameConstants.ANIM_PARAMETER_VAMPIRE_ISFROZEN, false);
                 }
             }
             else //Vampire moves normally
@@ -111,9 +111,9 @@ public class VampireMovement : MonoBehaviour
 
                 //Flip vampire animation depending on which direction the vampire is facing UP or DOWN
                 if (vampireRb.velocity.y > 0)
-                    vampireAnim.SetBool("IsFacingFront", false);
+                    vampireAnim.SetBool(GameConstants.ANIM_PARAMETER_VAMPIRE_ISFACINGFRONT, false);
                 else
-                    vampireAnim.SetBool("IsFacingFront", true);
+                    vampireAnim.SetBool(GameConstants.ANIM_PARAMETER_VAMPIRE_ISFACINGFRONT, true);
             }
         }
     }
@@ -126,7 +126,7 @@ public class VampireMovement : MonoBehaviour
             attackAudio.Pause();
             hissAudio.Play();
             isFlashed = true;
-            vampireAnim.SetBool("IsFrozen", true);
+            vampireAnim.SetBool(GameConstants.ANIM_PARAMETER_VAMPIRE_ISFROZEN, true);
         }
 
         //Destroy the vampire
@@ -135,7 +135,7 @@ public class VampireMovement : MonoBehaviour
             hissAudio.Pause();
             attackAudio.Pause();
             deathAudio.Play();
-            vampireAnim.SetBool("IsDying", true);
+            vampireAnim.SetBool(GameConstants.ANIM_PARAMETER_VAMPIRE_ISDYING, true);
             isDying = true;          
         }
     }
@@ -167,8 +167,8 @@ public class VampireMovement : MonoBehaviour
         hissAudio.Stop();
         deathAudio.Stop();
         flashedTimer = 0;
-        vampireAnim.SetBool("IsAttacking", false);
-        vampireAnim.SetBool("IsFrozen", false);
+        vampireAnim.SetBool(GameConstants.ANIM_PARAMETER_VAMPIRE_ISATTACKING, false);
+        vampireAnim.SetBool(GameConstants.ANIM_PARAMETER_VAMPIRE_ISFROZEN, false);
     }
 
     /// <summary>
