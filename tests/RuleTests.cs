@@ -1,9 +1,9 @@
 using UnityEngine;
 using Xunit;
-using static JobTests;
+using static FeatureTests;
 
 /// <summary>
-/// The rules and branches that the jobs rest on.
+/// The rules and branches that the features rest on.
 /// </summary>
 public class RuleTests
 {

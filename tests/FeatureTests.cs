@@ -8,11 +8,11 @@ using Object = UnityEngine.Object;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of shared/JOBS.md, each through the example's scenes from the main menu.
+/// One test for each feature of the game, each through the example's scenes from the main menu.
 /// </summary>
-public class JobTests
+public class FeatureTests
 {
-    public JobTests() => Scenes.Boot();
+    public FeatureTests() => Scenes.Boot();
 
     internal static string Scene => SceneManager.GetActiveScene().name;
     internal static GameObject Get(string name) => GameObject.Find(name);
